@@ -252,7 +252,7 @@ internal unsafe partial class Module1
 
 	internal static void ClearHashTable(CHash* hash)
 	{
-		ama((VectorBase*)((long)hash + 4));
+		ReleaseVectorStorage((VectorBase*)((long)hash + 4));
 	}
 
 	/// <summary>
