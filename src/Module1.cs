@@ -973,8 +973,8 @@ internal unsafe partial class Module1
 			return;
 		}
 		int last = *l - 1;
-		// The scan never goes below index 0. If every byte down to index 1 is whitespace, the
-		// method returns without writing a terminator.
+		// After the leading cut byte 0 is never whitespace, so the scan stops at index 0 at the
+		// latest, and the terminator then goes right after byte 0.
 		if (isspace(*(sbyte*)(last + (long)p)) == 0 || last == 0)
 		{
 			return;
@@ -982,15 +982,8 @@ internal unsafe partial class Module1
 		while (isspace(*(sbyte*)(last + (long)p)) != 0)
 		{
 			last--;
-			if (last == 0)
-			{
-				return;
-			}
 		}
-		if (last != 0)
-		{
-			*(sbyte*)((long)p + last + 1) = 0;
-		}
+		*(sbyte*)((long)p + last + 1) = 0;
 	}
 
 	/// <summary>
