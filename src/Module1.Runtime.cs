@@ -86,6 +86,7 @@ internal unsafe partial class Module1
 				}
 				wrapped = true;
 				address = 0x10000000L;
+				continue;
 			}
 			// PROT_READ | PROT_WRITE, MAP_PRIVATE | MAP_ANONYMOUS | MAP_FIXED_NOREPLACE.
 			void* block = mmap((void*)address, (nuint)length, 3, 0x100022, -1, 0);
