@@ -24,6 +24,18 @@ public unsafe class Module1Tests
 		return (SFlagWord**)(p + index);
 	}
 
+	/// <summary>
+	/// Gives the vector capacity slots, fills count of them with value, as its owner would, and
+	/// returns its first pointer.
+	/// </summary>
+	private static uint* AllocateAndFill(VectorBase* vector, uint capacity, uint count, uint value)
+	{
+		Assert.True(Module1.AllocateVectorStorage(vector, capacity));
+		uint* first = (uint*)(*(int*)((long)vector + 4L));
+		*(int*)((long)vector + 8L) = (int)Module1.FillUIntElements(vector, first, count, &value);
+		return first;
+	}
+
 	[Fact]
 	public void PointerSlotRangesMoveBackwardFillAndCopy()
 	{
@@ -56,10 +68,7 @@ public unsafe class Module1Tests
 	public void VectorAllocatesFillsAndReleases()
 	{
 		VectorBase vector = default;
-		uint value = 42;
-		Assert.True(Module1.AllocateVectorStorage(&vector, 5));
-		uint* first = (uint*)(*(int*)((long)&vector + 4L));
-		*(int*)((long)&vector + 8L) = (int)Module1.FillUIntElements(&vector, first, 3, &value);
+		uint* first = AllocateAndFill(&vector, 5, 3, 42);
 		Assert.Equal(3u, Module1.VectorSize(&vector));
 		Assert.Equal(5u, Module1.VectorCapacity(&vector));
 		Assert.Equal(42u, first[2]);
@@ -85,11 +94,8 @@ public unsafe class Module1Tests
 	public void IteratorsWalkTheVector()
 	{
 		VectorBase vector = default;
-		uint value = 1;
 		Iterator begin, end, made;
-		Module1.AllocateVectorStorage(&vector, 5);
-		uint* first = (uint*)(*(int*)((long)&vector + 4L));
-		*(int*)((long)&vector + 8L) = (int)Module1.FillUIntElements(&vector, first, 3, &value);
+		uint* first = AllocateAndFill(&vector, 5, 3, 1);
 		Module1.BeginIterator(&vector, &begin);
 		Module1.EndIterator(&vector, &end);
 		Module1.MakeIterator(&made, first + 3, (std._Container_base*)&vector);
@@ -118,11 +124,7 @@ public unsafe class Module1Tests
 	public void HashTableAndStringHash()
 	{
 		CHash hash = default;
-		uint value = 0;
-		VectorBase* buckets = (VectorBase*)((long)&hash + 4L);
-		Module1.AllocateVectorStorage(buckets, 4);
-		uint* first = (uint*)(*(int*)((long)&hash + 8L));
-		*(int*)((long)&hash + 12L) = (int)Module1.FillUIntElements(buckets, first, 2, &value);
+		AllocateAndFill((VectorBase*)((long)&hash + 4L), 4, 2, 0);
 		Assert.Equal(2u, Module1.CountHashBuckets(&hash));
 		Module1.ClearHashTable(&hash);
 		Assert.Equal(0u, Module1.CountHashBuckets(&hash));
