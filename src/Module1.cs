@@ -946,7 +946,7 @@ internal unsafe partial class Module1
 		}
 		int leading = 0;
 		// Leading whitespace is removed by shifting the remaining bytes to the front. The memmove
-		// copies *l bytes and does not include the old terminator.
+		// copies *l bytes without the old terminator, so a terminator is written at the new *l.
 		if (isspace(*p) != 0 && 0 < *l)
 		{
 			while (isspace(*(sbyte*)(leading + (long)p)) != 0)
@@ -966,6 +966,7 @@ internal unsafe partial class Module1
 				{
 					memmove(p, (void*)(leading + (long)p), (uint)*l);
 				}
+				*(sbyte*)((long)p + *l) = 0;
 			}
 		}
 		if (*l == 0)

@@ -183,7 +183,8 @@ public unsafe class Module1Tests
 	[InlineData("b  ", "b", 3)]
 	[InlineData("  ab  ", "ab", 4)]
 	[InlineData("ab\t\n", "ab", 4)]
-	[InlineData("   ", "   ", 0)]
+	[InlineData("  ab", "ab", 2)]
+	[InlineData("   ", "", 0)]
 	public void TrimWhitespaceInPlace(string text, string expected, int length)
 	{
 		byte[] buffer = CString(text);
