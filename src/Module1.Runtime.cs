@@ -22,8 +22,6 @@ internal unsafe partial class Module1
 	[DllImport("libc")]
 	internal static extern void* memmove(void* dest, void* src, nuint count);
 
-	[DllImport("libc", EntryPoint = "strchr")]
-	internal static extern sbyte* ceh(sbyte* _Str, int _Ch);
 
 	[DllImport("libc")]
 	private static extern void* mmap(void* addr, nuint length, int prot, int flags, int fd, nint offset);
@@ -120,5 +118,15 @@ internal unsafe partial class Module1
 	internal static void delete(uint block)
 	{
 		delete((void*)block);
+	}
+
+	/// <summary>
+	/// The C runtime's strchr, which Module1.strchr hands on to. It stands apart because a member
+	/// of Module1 already has that name and signature.
+	/// </summary>
+	private static class Libc
+	{
+		[DllImport("libc")]
+		internal static extern sbyte* strchr(sbyte* _Str, int _Ch);
 	}
 }

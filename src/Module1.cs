@@ -862,7 +862,7 @@ internal unsafe partial class Module1
 
 	internal static sbyte* strchr(sbyte* _Str, int _Ch)
 	{
-		return ceh(_Str, _Ch);
+		return Libc.strchr(_Str, _Ch);
 	}
 
 	/// <summary>
