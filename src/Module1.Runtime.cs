@@ -8,8 +8,8 @@ using System.Runtime.InteropServices;
 internal unsafe partial class Module1
 {
 	/// <summary>
-	/// The next address at which amt asks for a block. Blocks lie below 2 GiB, because the vector
-	/// keeps its pointers in 4-byte slots.
+	/// The next address at which allocate asks for a block. Blocks lie below 2 GiB, because the
+	/// vector keeps its pointers in 4-byte slots.
 	/// </summary>
 	private static long nextBlockAddress = 0x10000000L;
 
@@ -58,7 +58,7 @@ internal unsafe partial class Module1
 	/// <summary>
 	/// The vector's "too long" error, for a capacity over 1073741823.
 	/// </summary>
-	internal static void amr()
+	internal static void _Xlen()
 	{
 		throw new ArgumentOutOfRangeException("_Capacity", "vector<T> too long");
 	}
@@ -67,7 +67,7 @@ internal unsafe partial class Module1
 	/// Allocates count 4-byte slots below 2 GiB. Each block is mapped at the next free address from
 	/// 0x10000000 up, and the mapped length is kept in the 8 bytes in front of the block.
 	/// </summary>
-	internal static void* amt(TrivialNativeRecord* allocator, uint count)
+	internal static void* allocate(TrivialNativeRecord* allocator, uint count)
 	{
 		long page = Environment.SystemPageSize;
 		long length = ((long)count * 4L + 8L + page - 1L) / page * page;
@@ -103,7 +103,7 @@ internal unsafe partial class Module1
 	}
 
 	/// <summary>
-	/// Unmaps a block from amt.
+	/// Unmaps a block from allocate.
 	/// </summary>
 	internal static void delete(void* block)
 	{

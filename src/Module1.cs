@@ -441,9 +441,9 @@ internal unsafe partial class Module1
 		// in 32 bits.
 		if (_Capacity > 1073741823)
 		{
-			amr();
+			_Xlen();
 		}
-		uint* storage = (uint*)amt((TrivialNativeRecord*)vector, _Capacity);
+		uint* storage = (uint*)allocate((TrivialNativeRecord*)vector, _Capacity);
 		*(int*)((long)vector + 4L) = (int)storage;
 		*(int*)((long)vector + 8L) = (int)storage;
 		*(int*)((long)vector + 12L) = (int)((int)_Capacity * 4 + (long)storage);
