@@ -470,7 +470,7 @@ internal unsafe partial class Module1
 		uint remaining = _Count;
 		for (uint* current = _Ptr; remaining > 0; remaining--)
 		{
-			*current = *(uint*)_Val;
+			*current = *_Val;
 			current = (uint*)((long)current + 4L);
 		}
 		return (uint*)((int)(_Count * 4u) + (long)_Ptr);
@@ -601,7 +601,7 @@ internal unsafe partial class Module1
 		uint remaining = _Count;
 		for (uint* current = _First; remaining > 0; remaining--)
 		{
-			*current = *(uint*)_Val;
+			*current = *_Val;
 			current = (uint*)((long)current + 4L);
 		}
 	}
@@ -628,7 +628,7 @@ internal unsafe partial class Module1
 		uint* current = _First;
 		while (current != _Last)
 		{
-			*current = *(uint*)_Val;
+			*current = *_Val;
 			current = (uint*)((long)current + 4L);
 		}
 	}
@@ -649,7 +649,7 @@ internal unsafe partial class Module1
 
 	internal static uint* UnwrapUIntIterator(uint** _It)
 	{
-		return *(uint**)_It;
+		return *_It;
 	}
 
 	internal static std.random_access_iterator_tag* SelectUIntRandomAccessTag(std.random_access_iterator_tag* tag, uint** first, uint** last)
@@ -681,7 +681,7 @@ internal unsafe partial class Module1
 		uint remaining = _Count;
 		for (uint* current = _First; remaining > 0; remaining--)
 		{
-			*current = *(uint*)_Val;
+			*current = *_Val;
 			current = (uint*)((long)current + 4L);
 		}
 	}
@@ -707,7 +707,7 @@ internal unsafe partial class Module1
 	{
 		while (_First != _Last)
 		{
-			*_First = *(uint*)_Val;
+			*_First = *_Val;
 			_First = (uint*)((long)_First + 4L);
 		}
 	}
@@ -734,7 +734,7 @@ internal unsafe partial class Module1
 
 	internal static uint* UnwrapUIntIteratorUnchanged(uint** _It, std._Unchanged_checked_iterator_base_type_tag baseTypeTag)
 	{
-		return *(uint**)_It;
+		return *_It;
 	}
 
 	internal static void FillUIntNElementsInPlace(uint* _First, uint _Count, uint* _Val)
@@ -742,7 +742,7 @@ internal unsafe partial class Module1
 		uint remaining = _Count;
 		for (uint* current = _First; remaining > 0; remaining--)
 		{
-			*current = *(uint*)_Val;
+			*current = *_Val;
 			current = (uint*)((long)current + 4L);
 		}
 	}
@@ -784,7 +784,7 @@ internal unsafe partial class Module1
 		uint remaining = _Count;
 		for (uint* current = _First; remaining > 0; remaining--)
 		{
-			*current = *(uint*)_Val;
+			*current = *_Val;
 			current = (uint*)((long)current + 4L);
 		}
 	}
@@ -806,7 +806,7 @@ internal unsafe partial class Module1
 	{
 		while (_Count > 0)
 		{
-			*_First = *(uint*)_Val;
+			*_First = *_Val;
 			_Count--;
 			_First = (uint*)((long)_First + 4L);
 		}
