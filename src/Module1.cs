@@ -70,8 +70,7 @@ internal unsafe partial class Module1
 
 	internal static std._Scalar_ptr_iterator_tag SelectScalarPtrTag(SFlagWord*** first, SFlagWord*** last)
 	{
-		std._Scalar_ptr_iterator_tag tag = default(std._Scalar_ptr_iterator_tag);
-		return tag;
+		return default(std._Scalar_ptr_iterator_tag);
 	}
 
 	internal static SFlagWord** CopyRangeBackwardTagged(SFlagWord** _First, SFlagWord** _Last, SFlagWord** _Dest, std.random_access_iterator_tag iteratorCategory, std._Scalar_ptr_iterator_tag pointerCategory, std._Range_checked_iterator_tag checkedCategory)
@@ -129,8 +128,7 @@ internal unsafe partial class Module1
 
 	internal static std._Undefined_move_tag SelectUndefinedMoveTag(SFlagWord*** first)
 	{
-		std._Undefined_move_tag tag = default(std._Undefined_move_tag);
-		return tag;
+		return default(std._Undefined_move_tag);
 	}
 
 	internal static SFlagWord** MoveRangeBackwardUndefined(SFlagWord** _First, SFlagWord** _Last, SFlagWord** _Dest, std.random_access_iterator_tag _First_dest_cat, std._Undefined_move_tag moveCategory, std._Range_checked_iterator_tag checkedCategory)
@@ -659,8 +657,7 @@ internal unsafe partial class Module1
 
 	internal static std._Scalar_ptr_iterator_tag SelectUIntScalarPtrTag(uint** first, uint** last)
 	{
-		std._Scalar_ptr_iterator_tag tag = default(std._Scalar_ptr_iterator_tag);
-		return tag;
+		return default(std._Scalar_ptr_iterator_tag);
 	}
 
 	internal static uint* CopyUIntRangeTagged(uint* _First, uint* _Last, uint* _Dest, std.random_access_iterator_tag iteratorCategory, std._Scalar_ptr_iterator_tag pointerCategory, std._Range_checked_iterator_tag checkedCategory)
@@ -714,8 +711,7 @@ internal unsafe partial class Module1
 
 	internal static std._Undefined_move_tag SelectUIntUndefinedMoveTag(uint** first)
 	{
-		std._Undefined_move_tag tag = default(std._Undefined_move_tag);
-		return tag;
+		return default(std._Undefined_move_tag);
 	}
 
 	internal static uint* MoveUIntRangeBackwardUndefined(uint* _First, uint* _Last, uint* _Dest, std.random_access_iterator_tag _First_dest_cat, std._Undefined_move_tag moveCategory, std._Range_checked_iterator_tag checkedCategory)
