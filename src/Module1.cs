@@ -435,9 +435,9 @@ internal unsafe partial class Module1
 		{
 			return false;
 		}
-		// 1073741823 is 2^30 - 1, the largest element count for which count * 4 bytes still fits
-		// in 32 bits.
-		if (_Capacity > 1073741823)
+		// MaxVectorSize, 2^30 - 1, is the largest element count for which count * 4 bytes still
+		// fits in 32 bits.
+		if (_Capacity > MaxVectorSize(vector))
 		{
 			_Xlen();
 		}
