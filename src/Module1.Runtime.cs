@@ -22,7 +22,6 @@ internal unsafe partial class Module1
 	[DllImport("libc")]
 	internal static extern void* memmove(void* dest, void* src, nuint count);
 
-
 	[DllImport("libc")]
 	private static extern void* mmap(void* addr, nuint length, int prot, int flags, int fd, nint offset);
 
